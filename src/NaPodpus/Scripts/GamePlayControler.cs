@@ -393,6 +393,7 @@ public class GamePlayControler : MonoBehaviour {
     public void ExitFromGamePlay()
     {
         Time.timeScale = 1.0f;
+        currentGameLevel = GameLevel.GameOver;
         SceneManager.LoadSceneAsync(0);
     }
 
