@@ -30,7 +30,7 @@ public class GameTests
     static GameObject Drop(GamePlayControler gp, float x, int points, bool good)
     {
         var document = gp.poolDocuments.First(d => !d.activeSelf);
-        var dc = document.GetComponentInChildren<DocumentsController>();
+        var dc = document.GetComponentInChildren<DocumentsController>(true);
         dc.Points = points;
         dc.IsGoodPolitics = good;
         document.transform.position = new Vector3(x, 0);

@@ -57,10 +57,10 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-        public T GetComponentInChildren<T>() where T : Component => GetComponentsInChildren<T>().FirstOrDefault();
+        public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
-        public T[] GetComponentsInChildren<T>() where T : Component =>
-            components.OfType<T>().Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>())).ToArray();
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component =>
+            (includeInactive || activeInHierarchy ? components.OfType<T>() : new T[0]).Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>(includeInactive))).ToArray();
 
         internal GameObject Clone(Transform parent)
         {
@@ -88,7 +88,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
-        public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component => gameObject.GetComponentInChildren<T>(includeInactive);
 
         internal Component Copy() => (Component)MemberwiseClone();
     }

@@ -9,7 +9,7 @@ public class DocumentsBorderScript : MonoBehaviour
 		if (other.name == "Dokument")
 		{
 			other.transform.parent.gameObject.SetActive(false);
-			DocumentsController dc = other.GetComponentInChildren<DocumentsController>();
+			DocumentsController dc = other.GetComponentInChildren<DocumentsController>(true);
 			ZebranePodpisy += dc.Points;
 		}
 	}

@@ -63,7 +63,7 @@ public class PlayerControlerScript : MonoBehaviour
             
             other.transform.parent.gameObject.SetActive(false);
 
-            var dokController = other.GetComponentInChildren<DocumentsController>();
+            var dokController = other.GetComponentInChildren<DocumentsController>(true);
             ZebranePodpisy += dokController.Points;
             if (dokController.Points > 0)
             {

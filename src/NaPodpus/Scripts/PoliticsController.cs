@@ -34,7 +34,7 @@ public class PoliticsController : MonoBehaviour {
                 {
                     nextFire = Time.time + UnityEngine.Random.Range(fireMinTime, fireMaxTime);
                     document.transform.position = new Vector3(transform.position.x, transform.position.y, 0);
-                    var ScriptDocComponenet = document.GetComponentInChildren<DocumentsController>();
+                    var ScriptDocComponenet = document.GetComponentInChildren<DocumentsController>(true);
 
                     ScriptDocComponenet.Points = Points;
                     ScriptDocComponenet.IsGoodPolitics = IsGoodPolitics;
