@@ -61,7 +61,7 @@ public class GamePlayControler : MonoBehaviour {
 		camHalfWidth = Camera.main.aspect * camHalfHeight;
 
         prezydentScript = Prezydent.GetComponent<PlayerControlerScript>();
-        prezydentScript.OnBonusPoints += PrezydentScript_OnBonusoints;
+        prezydentScript.OnBonusPoints += PrezydentScript_OnBonusPoints;
         prezydentScript.OnNegativeBonusPoints += PrezydentScript_OnNegativeBonusPoints;
         documentsBorderScript = DocumentsBorder.GetComponent<DocumentsBorderScript>();
         
@@ -94,7 +94,7 @@ public class GamePlayControler : MonoBehaviour {
 
         CreateDocuments();
         CreatePolitics();
-        CreatePonintsElements();     
+        CreatePointsElements();     
 
         spownGo = true;
         StartCoroutine("SpownWaves");        
@@ -123,7 +123,7 @@ public class GamePlayControler : MonoBehaviour {
         }
     }
 
-    private void CreatePonintsElements()
+    private void CreatePointsElements()
     {
         GameObject Canvas = GameObject.Find("Canvas");
         DocumentsPointsPool = new GameObject[20];
@@ -397,17 +397,17 @@ public class GamePlayControler : MonoBehaviour {
         SceneManager.LoadSceneAsync(0);
     }
 
-    private void PrezydentScript_OnBonusoints()
+    private void PrezydentScript_OnBonusPoints()
     {
-        StartCoroutine(ShowAproataPrezesa(true));
+        StartCoroutine(ShowAprobataPrezesa(true));
     }
 
     private void PrezydentScript_OnNegativeBonusPoints()
     {
-        StartCoroutine(ShowAproataPrezesa(false));
+        StartCoroutine(ShowAprobataPrezesa(false));
     }
 
-    IEnumerator ShowAproataPrezesa(bool pozitive)
+    IEnumerator ShowAprobataPrezesa(bool pozitive)
     {
         if (pozitive)
         {

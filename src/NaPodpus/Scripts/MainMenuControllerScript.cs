@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 
 public class MainMenuControllerScript : MonoBehaviour
 {
-	const float timeRespownDoscument = 2.0f;
+	const float timeRespownDocument = 2.0f;
 
 	GameControllerScript gameControler;
 
@@ -17,7 +17,7 @@ public class MainMenuControllerScript : MonoBehaviour
 
 	
 	bool parity = false;
-	float dosumentSpeed = 1.0f;
+	float documentSpeed = 1.0f;
 	// Use this for initialization
 
 	void Awake () {      
@@ -49,7 +49,7 @@ public class MainMenuControllerScript : MonoBehaviour
             poolDocuments[i].name = i.ToString();
         }
            
-        timeThrowDocuments = timeRespownDoscument;
+        timeThrowDocuments = timeRespownDocument;
 	}
 	
 	// Update is called once per frame
@@ -81,7 +81,7 @@ public class MainMenuControllerScript : MonoBehaviour
                     break;
                 }
             }        
-            timeThrowDocuments = timeRespownDoscument;
+            timeThrowDocuments = timeRespownDocument;
         }
 	    
         
@@ -89,7 +89,7 @@ public class MainMenuControllerScript : MonoBehaviour
         {
             if (dokument.activeSelf)
             {
-                var step = (PrezioSprite.transform.position - dokument.transform.position) * Time.deltaTime * dosumentSpeed;
+                var step = (PrezioSprite.transform.position - dokument.transform.position) * Time.deltaTime * documentSpeed;
                 dokument.transform.Translate(step.x, step.y, 0);
             }
         }        

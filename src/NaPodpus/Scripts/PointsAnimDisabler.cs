@@ -13,12 +13,12 @@ public class PointsAnimDisabler : MonoBehaviour {
 	void Update () {
         if (show)
         {
-            StartCoroutine(Example());
+            StartCoroutine(DisableAfterShow());
             show = false;
         }
 	}
 
-    IEnumerator Example()
+    IEnumerator DisableAfterShow()
     {
         yield return new WaitForSeconds(1.5f);
         gameObject.SetActive(false);

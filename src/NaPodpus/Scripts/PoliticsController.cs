@@ -34,10 +34,10 @@ public class PoliticsController : MonoBehaviour {
                 {
                     nextFire = Time.time + UnityEngine.Random.Range(fireMinTime, fireMaxTime);
                     document.transform.position = new Vector3(transform.position.x, transform.position.y, 0);
-                    var ScriptDocComponenet = document.GetComponentInChildren<DocumentsController>(true);
+                    var ScriptDocComponent = document.GetComponentInChildren<DocumentsController>(true);
 
-                    ScriptDocComponenet.Points = Points;
-                    ScriptDocComponenet.IsGoodPolitics = IsGoodPolitics;
+                    ScriptDocComponent.Points = Points;
+                    ScriptDocComponent.IsGoodPolitics = IsGoodPolitics;
                     document.SetActive(true); 
                     Rigidbody2D rb = document.GetComponent<Rigidbody2D>();
                     rb.AddForce(new Vector2(0, -documentSpeed),ForceMode2D.Impulse);
