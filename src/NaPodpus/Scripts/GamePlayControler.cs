@@ -369,8 +369,7 @@ public class GamePlayControler : MonoBehaviour {
                         item.transform.position = new Vector3(positionX, 2.24f, 0);
                         item.SetActive(true);
                         Rigidbody2D rb = item.GetComponent<Rigidbody2D>();
-                        float move = -1* speedPolitics;
-                        rb.velocity = new Vector3(move,0,0);
+                        rb.velocity = new Vector3(-speedPolitics,0,0);
                         yield return new WaitForSeconds(2.0f);
                     }
 			    }

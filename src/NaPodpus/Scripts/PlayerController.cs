@@ -33,9 +33,7 @@ public class PlayerControlerScript : MonoBehaviour
 		else{
             animatorPlayer.SetTrigger("Idle");
 		}
-		var velo = new Vector2 (horizontal * maxSpeed, vertical * maxSpeed);
-        
-        rigidbodyPlayer.velocity = velo;
+		rigidbodyPlayer.velocity = new Vector2 (horizontal * maxSpeed, vertical * maxSpeed);
 	}
 	
 	
@@ -45,7 +43,7 @@ public class PlayerControlerScript : MonoBehaviour
         
         if (other.name == "Dokument")
 		{
-			var kolizja = (Vector3)collision.contacts[0].point;
+			var kolizja = collision.contacts[0].point;
 			var center = playerCollider.bounds.center.x;
 			bool newLookAtRight = kolizja.x > center;
 			if(newLookAtRight && !lookAtRight){
